@@ -1,0 +1,7 @@
+using UnityEngine;
+
+
+public enum GK_MatchSendDataMode {
+	RELIABLE = 0,
+	UNRELIABLE = 1
+}

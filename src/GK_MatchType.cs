@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum GK_MatchType {
+	TurnBased = 0,
+	RealTime = 1
+}

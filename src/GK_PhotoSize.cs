@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum GK_PhotoSize {
+	GKPhotoSizeSmall = 0,
+	GKPhotoSizeNormal = 1
+}

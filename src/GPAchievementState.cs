@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum GPAchievementState {
+	STATE_UNLOCKED = 0,
+	STATE_REVEALED = 1,
+	STATE_HIDDEN = 2
+}

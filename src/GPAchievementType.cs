@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum GPAchievementType {
+	TYPE_STANDARD = 0,
+	TYPE_INCREMENTAL = 1
+}

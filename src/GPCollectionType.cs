@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum GPCollectionType {
+	GLOBAL = 0,
+	FRIENDS = 1
+}

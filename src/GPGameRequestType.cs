@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum GPGameRequestType {
+	TYPE_GIFT = 1,
+	TYPE_WISH = 2
+}

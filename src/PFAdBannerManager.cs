@@ -1,0 +1,16 @@
+public class PFAdBannerManager
+{
+    private bool isBannerAlreadyLoaded = false;
+
+    public PFAdBannerManager()
+    {
+    }
+
+    public void ShowBanner()
+    {
+    }
+
+    public void HideBanner()
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+public class TakeScreenshot : MonoBehaviour {
+	int screenshotCount = 0;
+	public int scale = 1;
+
+	IEnumerator Start() {
+		bool doit = true;
+
+		if( doit && Application.isEditor ) {
+			while( true ) {
+				yield return new WaitForSeconds( 2.0f );
+				screenshotCount += 1;
+				string screenshotFilename = "screenshot " + Screen.width * scale + " " + Screen.height * scale + " " +
+					DateTime.Now.ToString().Replace( "/", "-" ) + ".png";
+				
+				Application.CaptureScreenshot( screenshotFilename, scale );
+			}
+		}
+	}
+}
