@@ -26,6 +26,27 @@ public static class Extensions
         }
     }
 
+    // Plays the clip, waits its length (in real time when useTimeScale is false, as at timeScale 0),
+    // then calls onComplete. Run it with StartCoroutine.
+    public static System.Collections.IEnumerator Play(this Animation animation, string clipName, bool useTimeScale, System.Action onComplete)
+    {
+        animation.Play(clipName);
+        float length = animation[clipName].length;
+        if (useTimeScale)
+        {
+            yield return new WaitForSeconds(length);
+        }
+        else
+        {
+            float end = Time.realtimeSinceStartup + length;
+            while (Time.realtimeSinceStartup < end)
+            {
+                yield return null;
+            }
+        }
+        onComplete();
+    }
+
     public static string[] Split(this string s, string separator){
         return s.Split(new string[] {separator}, System.StringSplitOptions.None);
     }

@@ -58,6 +58,26 @@ public class LevelManager : BaseClass {
 		}
 	}
 
+	/// <summary>
+	/// One entry per track (Game.nbLevels); unlocked reads the saved is_unlocked_track_N flag.
+	/// </summary>
+	public class Level {
+		public int index;
+		public bool unlocked {
+			get { return EncryptedPlayerPrefs.GetInt("is_unlocked_track_" + index, 0) == 1; }
+		}
+	}
+
+	public static Level[] levels {
+		get {
+			Level[] list = new Level[Game.instance == null ? 0 : Game.instance.nbLevels];
+			for (int i = 0; i < list.Length; i++) {
+				list[i] = new Level { index = i };
+			}
+			return list;
+		}
+	}
+
 	// Get Checksum Value for Level
 	public string CalculateMD5Hash(string input) {
 		var md5 = MD5.Create();

@@ -9,12 +9,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 
-[Serializable]
-public class ScoreAchievement {
-	public string id;
-	public float score;
-}
-
 public class MenuManager : BaseClass {
 	
 	public static MenuManager instance;
@@ -32,6 +26,7 @@ public class MenuManager : BaseClass {
 
 	public ScoreAchievement[] iOSScoreAchievements;
 
+	public string droidLeaderboard;
 	public string[] legacyDroidLeaderboardIDs;
 	public string[] droidLeaderboardIDs;
 	public string[] droidAchievementIDs;
@@ -68,6 +63,19 @@ public class MenuManager : BaseClass {
 			PlayerPrefs.Save();
 		}
 	}
+
+	// Ads are off now.
+	public static bool adsDisabled {
+		get { return AdManager.instance.AdsDisabled; }
+	}
+
+	// Ads were removed for good (purchase, restore or promo).
+	public static bool adsDisabledReal {
+		get { return EncryptedPlayerPrefs.GetInt("removed_ads", 0) == 1; }
+	}
+
+	// The replay thumbnail file that ResultScreen loads.
+	public static string thumbnailPath;
 
 	public string currentScreen;
 	public string prevScreen;
@@ -140,6 +148,13 @@ public class MenuManager : BaseClass {
 		ShowScreen(prevScreen);
 	}
 	
+	// A promo turns ads off for good, as the remove_ads purchase does.
+	public void DisableAdsFromPromo() {
+		AdManager.instance.AdsDisabled = true;
+		EncryptedPlayerPrefs.SetInt("removed_ads", 1);
+		PlayerPrefs.Save();
+	}
+
 	public void Reload() {
 		Game.instance.StopEveryPlay();
 	}

@@ -1,0 +1,24 @@
+// Stand-in for the iOS native plugin: ISN_Singleton, IOSSharedApplication, ISN_CheckUrlResult and
+// IOSDialogResult. The game is the Android build, so these only compile and log.
+using System;
+using UnityEngine;
+
+public enum IOSDialogResult { YES, NO, RATED, REMIND, DECLINED }
+
+public abstract class ISN_Singleton<T> where T : new()
+{
+	static T single;
+	static bool made;
+	public static T instance { get { if (!made) { single = new T(); made = true; } return single; } }
+}
+
+public class ISN_CheckUrlResult
+{
+	public bool IsSucceeded;
+}
+
+public class IOSSharedApplication : ISN_Singleton<IOSSharedApplication>
+{
+	public static Action<ISN_CheckUrlResult> OnUrlCheckResultAction = delegate { };
+	public void OpenUrl(string url) { Debug.Log("[iOS] open " + url); }
+}
