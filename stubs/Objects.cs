@@ -58,6 +58,17 @@ namespace UnityEngine
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+		/// <summary>The components of type T on active objects, in creation order.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			List<T> found = new List<T>();
+			foreach (GameObject g in Engine.Live())
+				if (g.activeInHierarchy)
+					foreach (Component c in g.components)
+						if (c is T t && !c.destroyed) found.Add(t);
+			return found.ToArray();
+		}
 	}
 
 	public sealed class GameObject : Object
