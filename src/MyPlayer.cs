@@ -262,7 +262,7 @@ public class MyPlayer : BaseClass
         Game.instance.player.stopCarSound.Play();
         yield return new WaitForSeconds(1.5f);
         this.isSlowDown = false;
-        if (Game.usedLivesInRound > 4)
+        if (Game.usedLivesInRound >= 4)
         {
             Game.instance.score = 120;
         }
