@@ -51,8 +51,8 @@ public abstract class Fresh : IDisposable
 
 	protected static void Run(float seconds)
 	{
-		for (float t = 0; t < seconds; t += 1f / 60f) Engine.Frame(1f / 60f);
+		for (int frames = (int)Math.Round(seconds * 60); frames > 0; frames--) Engine.Frame(1f / 60f);
 	}
 
-	public void Dispose() { Directory.Delete(saves, true); }
+	public virtual void Dispose() { Directory.Delete(saves, true); }
 }
