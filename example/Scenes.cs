@@ -381,6 +381,7 @@ public static class Scenes
 		GameObject pauseMenuObject = Node("PauseMenu", root);
 		PauseScreen pauseScreen = pauseMenuObject.AddComponent<PauseScreen>();
 		pauseMenuObject.AddComponent<Animation>().AddClip(new AnimationClip("SettingAnim", 0.3f), "SettingAnim");
+		pauseMenuObject.AddComponent<Animator>();
 		PauseMenu pauseMenu = pauseMenuObject.AddComponent<PauseMenu>();
 		pauseMenu.btnPause = pauseObject;
 		manager.pauseMenu = pauseMenu;
