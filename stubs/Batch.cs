@@ -40,21 +40,21 @@ namespace Batch
 
 	public class BatchPlugin : MonoBehaviour
 	{
-		static readonly List<BatchPlugin> started = new List<BatchPlugin>();
+		static readonly List<BatchPlugin> running = new List<BatchPlugin>();
 		public readonly UnlockModule Unlock = new UnlockModule();
 
-		internal static void Reset() { started.Clear(); }
+		internal static void Reset() { running.Clear(); }
 
 		public void StartPlugin(Config config)
 		{
 			Debug.Log("[Batch] started with key " + config.AndroidAPIKey);
-			started.Add(this);
+			running.Add(this);
 		}
 
 		/// <summary>The server side: hands an offer to every started plugin.</summary>
 		public static void DeliverOffer(Offer offer)
 		{
-			foreach (BatchPlugin plugin in started.ToArray()) plugin.Unlock.Redeem(offer);
+			foreach (BatchPlugin plugin in running.ToArray()) plugin.Unlock.Redeem(offer);
 		}
 	}
 }

@@ -34,9 +34,9 @@ namespace ChartboostSDK
 		{
 			interstitials.Clear();
 			videos.Clear();
-			didCacheInterstitial = didCloseInterstitial = didClickInterstitial = didDisplayInterstitial = didCacheMoreApps = null;
+			didCacheInterstitial = didCloseInterstitial = didDisplayInterstitial = null;
 			didFailToLoadInterstitial = didFailToLoadRewardedVideo = null;
-			didCacheRewardedVideo = didDismissRewardedVideo = didCloseRewardedVideo = didClickRewardedVideo = null;
+			didCacheRewardedVideo = didCloseRewardedVideo = null;
 			didCompleteRewardedVideo = null;
 		}
 

@@ -52,7 +52,6 @@ namespace UnityEngine
 		}
 
 		public void SetTriangles(int[] triangles, int submesh) { submeshes[submesh] = triangles; }
-		public int[] GetTriangles(int submesh) { return submeshes[submesh]; }
 		/// <summary>Normals serve only lighting, which nothing here draws.</summary>
 		public void RecalculateNormals() { }
 	}
@@ -178,7 +177,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
-		public int playing;
+		int playing;
 
 		/// <summary>A stable hash of a state name (FNV-1a).</summary>
 		public static int StringToHash(string name)

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
@@ -140,7 +139,7 @@ namespace UnityEngine
 		public static float value { get { return (float)source.NextDouble(); } }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27, Space = 32, RightArrow = 275, LeftArrow = 276 }
+	public enum KeyCode { None = 0, Escape = 27, RightArrow = 275, LeftArrow = 276 }
 
 	public struct Touch
 	{
