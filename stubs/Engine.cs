@@ -16,14 +16,15 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 		static readonly HashSet<KeyValuePair<BoxCollider, BoxCollider>> touching = new HashSet<KeyValuePair<BoxCollider, BoxCollider>>();
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static int building, frame;
 		static bool inFrame;
 		static string pendingScene;
 		static float fixedTime;
 
-		/// <summary>The hierarchy's live objects in creation order.</summary>
-		internal static List<GameObject> Live() { return objects.FindAll(g => !g.destroyed && !g.isAsset); }
+		/// <summary>Every object in creation order, assets and objects destroyed this frame included: callers
+		/// that only read test activeInHierarchy, which leaves both out.</summary>
+		internal static List<GameObject> Objects() { return objects; }
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
@@ -94,11 +95,11 @@ namespace UnityEngine
 
 		static void Deactivate(GameObject g)
 		{
+			coroutines.RemoveAll(r => r.owner.gameObject == g);
 			foreach (Component c in g.components.ToArray())
 				if (c is MonoBehaviour b && b.enableCalled)
 				{
 					b.enableCalled = false;
-					coroutines.RemoveAll(r => r.owner == b);
 					Call(b, "OnDisable");
 				}
 			foreach (Transform child in g.transform.children.ToArray())
@@ -110,12 +111,7 @@ namespace UnityEngine
 			if (building > 0) return;
 			bool now = g.activeInHierarchy;
 			if (!was && now) Activate(g);
-			else if (was && !now)
-			{
-				Deactivate(g);
-				foreach (MonoBehaviour b in g.GetComponentsInChildren<MonoBehaviour>(true))
-					coroutines.RemoveAll(r => r.owner == b);
-			}
+			else if (was && !now) Deactivate(g);
 		}
 
 		internal static void EnabledChanged(MonoBehaviour b)
@@ -131,7 +127,7 @@ namespace UnityEngine
 
 		static MethodInfo Method(Type type, string name, int args)
 		{
-			string key = type.FullName + "." + name + "/" + args;
+			var key = (type, name, args);
 			MethodInfo m;
 			if (methods.TryGetValue(key, out m)) return m;
 			for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -162,7 +158,7 @@ namespace UnityEngine
 		static List<MonoBehaviour> Running()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject g in Live())
+			foreach (GameObject g in objects)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components)
 						if (c is MonoBehaviour b && b.enabled && b.awoken && !b.destroyed) list.Add(b);
@@ -290,7 +286,7 @@ namespace UnityEngine
 		static void Triggers()
 		{
 			List<BoxCollider> solid = new List<BoxCollider>(), triggers = new List<BoxCollider>();
-			foreach (GameObject g in Live())
+			foreach (GameObject g in objects)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components)
 						if (c is BoxCollider box && box.enabled && !box.destroyed) (box.isTrigger ? triggers : solid).Add(box);
@@ -335,8 +331,8 @@ namespace UnityEngine
 
 		static void Load(string name)
 		{
-			foreach (GameObject g in Live())
-				if (g.transform.parent == null && !g.keepOnLoad) DestroyNow(g);
+			foreach (GameObject g in objects.ToArray())
+				if (g.transform.parent == null && !g.keepOnLoad && !g.isAsset) DestroyNow(g);
 			objects.RemoveAll(g => g.destroyed);
 			int first = objects.Count;
 			Debug.Log("Loading scene " + name);
@@ -385,11 +381,7 @@ namespace UnityEngine
 		static void MarkDestroyed(GameObject g)
 		{
 			g.destroyed = true;
-			foreach (Component c in g.components)
-			{
-				c.destroyed = true;
-				coroutines.RemoveAll(r => r.owner == c);
-			}
+			foreach (Component c in g.components) c.destroyed = true;
 			foreach (Transform child in g.transform.children) MarkDestroyed(child.gameObject);
 		}
 

@@ -5,12 +5,8 @@ using UnityEngine;
 
 public enum IOSDialogResult { YES, NO, RATED, REMIND, DECLINED }
 
-public abstract class ISN_Singleton<T> where T : new()
-{
-	static T single;
-	static bool made;
-	public static T instance { get { if (!made) { single = new T(); made = true; } return single; } }
-}
+/// <summary>The iOS plugin's singleton: the same lazy instance as the Android plugin's SA_Singleton.</summary>
+public abstract class ISN_Singleton<T> : SA_Singleton<T> where T : new() { }
 
 public class ISN_CheckUrlResult
 {

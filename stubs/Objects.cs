@@ -48,7 +48,7 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (GameObject g in Engine.Live())
+			foreach (GameObject g in Engine.Objects())
 				if (g.activeInHierarchy)
 				{
 					Component c = g.GetComponent(type);
@@ -63,7 +63,7 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			List<T> found = new List<T>();
-			foreach (GameObject g in Engine.Live())
+			foreach (GameObject g in Engine.Objects())
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components)
 						if (c is T t && !c.destroyed) found.Add(t);
@@ -182,14 +182,14 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject g in Engine.Live())
+			foreach (GameObject g in Engine.Objects())
 				if (g.name == name && g.activeInHierarchy) return g;
 			return null;
 		}
 
 		public static GameObject FindWithTag(string tag)
 		{
-			foreach (GameObject g in Engine.Live())
+			foreach (GameObject g in Engine.Objects())
 				if (g.tag == tag && g.activeInHierarchy) return g;
 			return null;
 		}
