@@ -65,10 +65,12 @@ public static class Program
 	public static void Screen()
 	{
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
-		{
-			string path = text.name;
-			for (Transform t = text.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
-			Console.WriteLine(path + ": " + text.text.Replace("\n", " "));
-		}
+			Console.WriteLine(PathOf(text.transform) + ": " + text.text.Replace("\n", " "));
+	}
+
+	/// <summary>The names from the root down to t, joined by '/'.</summary>
+	public static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 }

@@ -34,11 +34,7 @@ public abstract class Playing : Fresh
 	protected static string Read(string path)
 	{
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
-		{
-			string full = text.name;
-			for (Transform t = text.transform.parent; t != null; t = t.parent) full = t.name + "/" + full;
-			if (full.EndsWith(path)) return text.text;
-		}
+			if (Program.PathOf(text.transform).EndsWith(path)) return text.text;
 		return null;
 	}
 
