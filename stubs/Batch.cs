@@ -1,7 +1,10 @@
-// Stand-in for the Batch SDK (namespace Batch): the plugin starts with its config, and an offer
-// reaches the game through Unlock.RedeemAutomaticOffer when the server side delivers one
-// (DeliverOffer, what Batch's servers do when a promo code or campaign applies).
+// Stand-in for the Batch SDK (namespace Batch): the plugin starts with its config; then, as its
+// server would, it checks every second for offers waiting in BatchOffers.txt beside the saves (one
+// a line: the feature's reference, its value and the reward_message, tab-separated), hands each
+// to Unlock.RedeemAutomaticOffer once and deletes the file.
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Batch
@@ -40,21 +43,33 @@ namespace Batch
 
 	public class BatchPlugin : MonoBehaviour
 	{
-		static readonly List<BatchPlugin> running = new List<BatchPlugin>();
 		public readonly UnlockModule Unlock = new UnlockModule();
-
-		internal static void Reset() { running.Clear(); }
 
 		public void StartPlugin(Config config)
 		{
 			Debug.Log("[Batch] started with key " + config.AndroidAPIKey);
-			running.Add(this);
+			StartCoroutine(Serve());
 		}
 
-		/// <summary>The server side: hands an offer to every started plugin.</summary>
-		public static void DeliverOffer(Offer offer)
+		IEnumerator Serve()
 		{
-			foreach (BatchPlugin plugin in running.ToArray()) plugin.Unlock.Redeem(offer);
+			string file = Path.Combine(Application.persistentDataPath, "BatchOffers.txt");
+			while (true)
+			{
+				yield return new WaitForSeconds(1);
+				if (!File.Exists(file)) continue;
+				string[] lines = File.ReadAllLines(file);
+				File.Delete(file);
+				foreach (string line in lines)
+				{
+					string[] cells = line.Split('\t');
+					if (cells.Length < 3) continue;
+					Offer offer = new Offer();
+					offer.AdditionalParameters["reward_message"] = cells[2];
+					offer.Features.Add(new Feature { Reference = cells[0], Value = cells[1] });
+					Unlock.Redeem(offer);
+				}
+			}
 		}
 	}
 }

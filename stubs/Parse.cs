@@ -1,8 +1,11 @@
-// Stand-in for the Parse SDK's remote config (namespace Parse). The dashboard's values are set
-// from outside through ParseConfig.Dashboard; GetAsync fetches them into CurrentConfig and
-// completes at once; a null dashboard is an unreachable server and faults the fetch.
+// Stand-in for the Parse SDK's remote config (namespace Parse). The dashboard is the file
+// ParseConfig.txt beside the saves, read at each fetch when it is there: one key a line, a tab,
+// then the list's items separated by commas. GetAsync fetches it into CurrentConfig and completes
+// at once; a null dashboard is an unreachable server and faults the fetch.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 
 namespace Parse
 {
@@ -23,6 +26,16 @@ namespace Parse
 		public static ParseTask<ParseConfig> GetAsync()
 		{
 			if (Dashboard == null) return new ParseTask<ParseConfig>(null, true);
+			string file = Path.Combine(Application.persistentDataPath, "ParseConfig.txt");
+			if (File.Exists(file))
+			{
+				Dashboard = new Dictionary<string, object>();
+				foreach (string line in File.ReadAllLines(file))
+				{
+					string[] cells = line.Split('\t');
+					if (cells.Length == 2) Dashboard[cells[0]] = new List<string>(cells[1].Split(','));
+				}
+			}
 			CurrentConfig = new ParseConfig(new Dictionary<string, object>(Dashboard));
 			return new ParseTask<ParseConfig>(CurrentConfig, false);
 		}

@@ -13,7 +13,6 @@ namespace UnityEngine
 			GooglePlayManager.Reset();
 			AndroidInAppPurchaseManager.Reset();
 			Everyplay.Reset();
-			Batch.BatchPlugin.Reset();
 		}
 	}
 }

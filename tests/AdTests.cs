@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Batch;
+using System.IO;
 using Parse;
 using UnityEngine;
 using Xunit;
@@ -11,8 +11,8 @@ public class AdTests : Playing
 	{
 		Boot();
 		Assert.Equal(new[] { "cb", "al" }, AdManager.instance.orderedAdNetworks);
-		ParseConfig.Dashboard["android_interstitial_adnetwork_order"] = new List<string> { "al" };
-		ParseConfig.Dashboard["android_rewarded_video_adnetwork_order"] = new List<string> { "un", "cb" };
+		string config = Path.Combine(Application.persistentDataPath, "ParseConfig.txt");
+		File.WriteAllText(config, "android_interstitial_adnetwork_order\tal\nandroid_rewarded_video_adnetwork_order\tun,cb\n");
 		for (int i = 0; i < 1700; i++) Engine.Frame(0.1f);
 		Assert.Equal(new[] { "cb", "al" }, AdManager.instance.orderedAdNetworks);
 		for (int i = 0; i < 150; i++) Engine.Frame(0.1f);
@@ -23,7 +23,7 @@ public class AdTests : Playing
 		Assert.True(Logged("[AppLovin] interstitial shown"));
 		Assert.False(Logged("[Chartboost] interstitial shown"));
 
-		ParseConfig.Dashboard.Remove("android_interstitial_adnetwork_order");
+		File.WriteAllText(config, "android_rewarded_video_adnetwork_order\tun,cb\n");
 		ParseHelper.FetchConfig();
 		Assert.Equal(new[] { "cb", "al" }, AdManager.instance.orderedAdNetworks);
 		Assert.Equal(new[] { "un", "cb" }, AdManager.instance.orderedRewardedVideoNetworks);
@@ -72,19 +72,17 @@ public class AdTests : Playing
 	[Fact]
 	public void APromoOfferRemovesAdsForGoodOrShowsItsMessage()
 	{
+		string offers = Path.Combine(Application.persistentDataPath, "BatchOffers.txt");
+		File.WriteAllText(offers, "REMOVE_ADS\t1\tAds are gone!\n");
 		Boot();
-		Offer offer = new Offer();
-		offer.AdditionalParameters["reward_message"] = "Ads are gone!";
-		offer.Features.Add(new Feature { Reference = "REMOVE_ADS", Value = "1" });
-		BatchPlugin.DeliverOffer(offer);
+		Run(1f);
+		Assert.False(File.Exists(offers));
 		Assert.True(AdManager.instance.AdsDisabled);
 		Assert.True(MenuManager.adsDisabledReal);
 		Assert.True(Logged("[Android] message \"Welcome\": Ads are gone!"));
 
-		Offer message = new Offer();
-		message.AdditionalParameters["reward_message"] = "Hello";
-		message.Features.Add(new Feature { Reference = "GARVIVIA_MESSAGE", Value = string.Empty });
-		BatchPlugin.DeliverOffer(message);
+		File.WriteAllText(offers, "GARVIVIA_MESSAGE\t\tHello\n");
+		Run(1f);
 		Assert.True(Logged("[Android] message \"Info\": Hello"));
 
 		Restart();
