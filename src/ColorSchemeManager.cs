@@ -78,7 +78,16 @@ public class ColorSchemeManager : BaseClass {
 
       if (scheme.bg.r.ToString("f2") == selected.bg.r.ToString("f2")
       && scheme.bg.g.ToString("f2") == selected.bg.g.ToString("f2")
-      && scheme.bg.b.ToString("f2") == selected.bg.b.ToString("f2")) {
+      && scheme.bg.b.ToString("f2") == selected.bg.b.ToString("f2")
+      && scheme.floor.r.ToString("f2") == selected.floor.r.ToString("f2")
+      && scheme.floor.g.ToString("f2") == selected.floor.g.ToString("f2")
+      && scheme.floor.b.ToString("f2") == selected.floor.b.ToString("f2")
+      && scheme.high.r.ToString("f2") == selected.high.r.ToString("f2")
+      && scheme.high.g.ToString("f2") == selected.high.g.ToString("f2")
+      && scheme.high.b.ToString("f2") == selected.high.b.ToString("f2")
+      && scheme.car.r.ToString("f2") == selected.car.r.ToString("f2")
+      && scheme.car.g.ToString("f2") == selected.car.g.ToString("f2")
+      && scheme.car.b.ToString("f2") == selected.car.b.ToString("f2")) {
 
         isUpdated = true;
         StopCoroutine(NewColors());

@@ -24,6 +24,13 @@ public class LookTests : Playing
 		Assert.Equal(second.bg, GameObject.Find("HomeContentPanel").GetComponent<Image>().color);
 		Assert.Equal(second.bg, Find<Text>("Text").GetComponent<Shadow>().effectColor);
 		Assert.Equal("Track 2 music", MusicManager.instance.GetComponent<AudioSource>().clip.name);
+
+		ColorSchemeManager look = ColorSchemeManager.instance;
+		look.selected = new ColorSchemeManager.ColorScheme(second.bg, Color.white, Color.white, Color.white);
+		look.UpdateColors();
+		Run(2f);
+		Assert.InRange(look.floor.color.g, 0.99f, 1f);
+		Assert.InRange(look.car.color.b, 0.99f, 1f);
 		Tap("PlayButton");
 		Assert.True(Shown("Instructions"));
 		Assert.Equal(second.bg, Find<Text>("Title").color);
