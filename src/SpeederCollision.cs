@@ -1,7 +1,7 @@
 /*
  * Speed pads. On entering, the player's active pad count goes up and a push direction is chosen by
- * this pad's layer: 13 to 16 mean +X, +Z, -X and -Z. Leaving lowers the count and, if the player
- * isn't flagged as on a speeder, stops the speed sound and clears the direction.
+ * this pad's layer: 13 to 16 mean +X, +Z, -X and -Z. The player leaving lowers the count; any exit,
+ * if the player isn't flagged as on a speeder, stops the speed sound and clears the direction.
  * Game.dontUseSpeeder, which WallCollision sets, turns every pad off.
  */
 using UnityEngine;
@@ -51,7 +51,7 @@ public class SpeederCollision : MonoBehaviour {
 	}
 	
 	public void OnTriggerExit(Collider other){
-		if (layer >= 13 && layer <= 16) {
+		if (other.tag == "Player" && layer >= 13 && layer <= 16) {
 			Game.instance.player.activeSpeederCount--;
 		}
 		

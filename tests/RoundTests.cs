@@ -101,5 +101,9 @@ public class RoundTests : Playing
 		Game.dontUseSpeeder = true;
 		speeder.OnTriggerEnter(car);
 		Assert.False(Car.isOnSpeeder);
+		Game.dontUseSpeeder = false;
+		speeder.OnTriggerEnter(car);
+		speeder.OnTriggerExit(pad.AddComponent<BoxCollider>());
+		Assert.True(Car.isOnSpeeder);
 	}
 }
