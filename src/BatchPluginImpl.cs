@@ -27,6 +27,7 @@ public class BatchPluginImpl : MonoBehaviour
         {
             Config config = new Config();
             config.AndroidAPIKey = droidBatchAPIKey;
+            config.IOSAPIKey = iOSBatchAPIKey;
             Debug.Log("Starting Batch");
             // Added only inside this branch, so the handler is attached once per run rather than
             // once per instance.

@@ -37,7 +37,7 @@ public class EncryptedPlayerPrefs
 	}
 
 	static public void SaveEncryption(string key, string type, string value){
-		int keyIndex = (int) Mathf.Floor(Random.value * keys.Length);
+		int keyIndex = (int) Mathf.Floor(Random.value * keys.Length) % keys.Length;
 		string strKey = keys[keyIndex];
 		string checksum = SimpleEncrypt(type + strKey + value);
 		PlayerPrefs.SetString(key + "_checksum", checksum);

@@ -345,12 +345,12 @@ public class Game : BaseClass {
 
     /// <summary>
     /// Re-arms itself through resumeRecordPlayedTime every 1.7 seconds for as long as IsPlaying
-    /// stays true. Each pass adds the current frame's deltaTime.
+    /// stays true. Each pass adds the 1.7 seconds it waited.
     /// </summary>
     IEnumerator RecordPlayedTime()
     {
         yield return new WaitForSeconds(1.7f);
-        playedTime += Time.deltaTime;
+        playedTime += 1.7f;
         if (IsPlaying)
             resumeRecordPlayedTime();
     }

@@ -19,6 +19,7 @@ public class ParseHelper {
 		ParseConfig.GetAsync().ContinueWith (t => {
 			if (t.IsFaulted) {
 				Debug.Log("[ParseHelper] - Failed to fetch. Using Cached Config.");
+				instance.configCallback(false);
 			}
 			else {
 				instance.configCallback(!t.IsFaulted);

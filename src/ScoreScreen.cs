@@ -494,7 +494,7 @@ public class ScoreScreen : MenuScreen {
 			}
 			if(contentPanel.transform.FindChild("PauseText").transform.localScale.x >= 1f && !pauseTextSoundPlayed){
 				pauseTextSoundPlayed = true;
-				if(maxStars > 1){
+				if(maxStars > 0){
 					completeSound.Play();
 				}
 				else{

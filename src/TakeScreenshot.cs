@@ -14,7 +14,7 @@ public class TakeScreenshot : MonoBehaviour {
 				yield return new WaitForSeconds( 2.0f );
 				screenshotCount += 1;
 				string screenshotFilename = "screenshot " + Screen.width * scale + " " + Screen.height * scale + " " +
-					DateTime.Now.ToString().Replace( "/", "-" ) + ".png";
+					DateTime.Now.ToString().Replace( "/", "-" ).Replace( ":", "-" ) + ".png";
 				
 				Application.CaptureScreenshot( screenshotFilename, scale );
 			}

@@ -12,6 +12,7 @@ namespace Batch
 	public class Config
 	{
 		public string AndroidAPIKey;
+		public string IOSAPIKey;
 	}
 
 	public class Feature
