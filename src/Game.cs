@@ -422,7 +422,7 @@ public class Game : BaseClass {
     public void StopEveryPlay() {
         Everyplay.SetMetadata("score", _score);
         Everyplay.SetMetadata("time", _time);
-        Everyplay.SetMetadata("track", (int)(level + 1));
+        Everyplay.SetMetadata("track", level + 1);
         // Stars are the integer score divided by 120 and capped at 3. For example, score 250 gives
         // 2 and score 500 gives 3.
         Everyplay.SetMetadata("stars", (int)Mathf.Min(Mathf.Floor(_score / 120), 3));

@@ -134,9 +134,9 @@ public class MyPlayer : BaseClass
             for (int i = 0; i < Input.touchCount; i++)
             {
                 Touch touch = Input.touches[i];
-                if (touch.position.y <= (float)Screen.height * 0.75f)
+                if (touch.position.y <= Screen.height * 0.75f)
                 {
-                    if (touch.position.x <= (float)Screen.width / 2f)
+                    if (touch.position.x <= Screen.width / 2f)
                     {
                         turnLeft = true;
                         this.hasTappedLeft = true;
@@ -460,11 +460,11 @@ public class MyPlayer : BaseClass
         double closestDistance = 0.0;
         int closestIndex = 0;
         Vector3 delta = new Vector3(position.x - this.spawnPosition.x, position.y - this.spawnPosition.y, position.z - this.spawnPosition.z);
-        double distance = Math.Sqrt(Math.Pow((double)delta.x, 2.0) + Math.Pow((double)delta.y, 2.0) + Math.Pow((double)delta.z, 2.0));
+        double distance = Math.Sqrt(Math.Pow(delta.x, 2.0) + Math.Pow(delta.y, 2.0) + Math.Pow(delta.z, 2.0));
         for (int i = 0; i < Game.currentLevelManager.waypoints.Length; i++)
         {
             delta = new Vector3(position.x - Game.currentLevelManager.waypoints[i].x, position.y - Game.currentLevelManager.waypoints[i].y, position.z - Game.currentLevelManager.waypoints[i].z);
-            distance = Math.Sqrt(Math.Pow((double)delta.x, 2.0) + Math.Pow((double)delta.y, 2.0) + Math.Pow((double)delta.z, 2.0));
+            distance = Math.Sqrt(Math.Pow(delta.x, 2.0) + Math.Pow(delta.y, 2.0) + Math.Pow(delta.z, 2.0));
             if (i == 0)
             {
                 closestIndex = i;

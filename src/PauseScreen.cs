@@ -78,7 +78,7 @@ public class PauseScreen : MenuScreen {
 
 		MenuManager.instance.ShowScreen("Home");	// show home screen
 
-		((HomeScreen)GameObject.Find("Home").GetComponent("HomeScreen")).SendMessage("DisableNavigationButtons");
+		GameObject.Find("Home").GetComponent("HomeScreen").SendMessage("DisableNavigationButtons");
 	}
 
 	public void OnLeaderboardPressed() {
