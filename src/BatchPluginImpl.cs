@@ -62,12 +62,12 @@ public class BatchPluginImpl : MonoBehaviour
                 Debug.Log("Batch redeem code received" + featureReference + "-" + featureValue);
                 MenuManager.instance.DisableAdsFromPromo();
                  
-                AndroidMessage android = AndroidMessage.Create("Welcome", message);
+                AndroidMessage.Create("Welcome", message);
             }
             else if (featureReference == "GARVIVIA_MESSAGE")
             {
                  
-                AndroidMessage android = AndroidMessage.Create("Info", message);
+                AndroidMessage.Create("Info", message);
             }
         }
 

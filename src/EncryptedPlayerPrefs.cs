@@ -107,12 +107,10 @@ public class EncryptedPlayerPrefs
 			return PlayerPrefs.GetString(key);
 		}
 		if ( type == "int" ) {
-			int w = PlayerPrefs.GetInt(key);
-			return w.ToString();
+			return PlayerPrefs.GetInt(key).ToString();
 		}
 		if ( type == "float" ) {
-			float c = PlayerPrefs.GetFloat(key);
-			return Mathf.Floor(c * 1000).ToString();
+			return Mathf.Floor(PlayerPrefs.GetFloat(key) * 1000).ToString();
 		}
 		return string.Empty;
 	}

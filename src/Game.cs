@@ -96,8 +96,7 @@ public class Game : BaseClass {
     {
         get
         {
-            float d = Time.deltaTime;
-            return d;
+            return Time.deltaTime;
         }
     }
 
@@ -106,8 +105,6 @@ public class Game : BaseClass {
     public int score {
 		get { return _score; }
 		set {
-			int oldValue = (int) Mathf.Floor(_score/12);
-			int newValue = (int) Mathf.Floor(value/12);
 			_score = value;
 		}
 	}

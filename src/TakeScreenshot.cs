@@ -7,9 +7,7 @@ public class TakeScreenshot : MonoBehaviour {
 	public int scale = 1;
 
 	IEnumerator Start() {
-		bool doit = true;
-
-		if( doit && Application.isEditor ) {
+		if( Application.isEditor ) {
 			while( true ) {
 				yield return new WaitForSeconds( 2.0f );
 				screenshotCount += 1;
