@@ -210,7 +210,7 @@ public class LevelManager : BaseClass {
 						// hole
 						BoxCollider c = tile.AddComponent<BoxCollider>();
 						c.size = new Vector3(UNIT, UNIT, UNIT);
-						c.center = new Vector3(0, 0, 0);
+						c.center = Vector3.zero;
 						tile.gameObject.layer = 8; // Tile Layer
 						c.isTrigger = true;
 						tile.AddComponent<WallCollision>();
@@ -223,7 +223,7 @@ public class LevelManager : BaseClass {
 						{
 							BoxCollider tileCollider = tile.AddComponent<BoxCollider>();
 							tileCollider.size = new Vector3(UNIT, UNIT, UNIT);
-							tileCollider.center = new Vector3(0, 0, 0);
+							tileCollider.center = Vector3.zero;
 							// Zones 0 through 7 map to layers 9 through 16, e.g. zone 3 gives
 							// layer 12; the finish zone 26 keeps the default layer.
 							if(tiles[x, y].zone <= 7)

@@ -93,7 +93,7 @@ public class MyPlayer : BaseClass
     {
         if (!Game.instance.started)
         {
-            this.cam.tc.position = Vector3.Lerp(this.cam.tc.position, this.GetCamPos(0) + new Vector3(0f, 0f, 0f), Game.deltaTime * 8f);
+            this.cam.tc.position = Vector3.Lerp(this.cam.tc.position, this.GetCamPos(0), Game.deltaTime * 8f);
             return;
         }
         if (!Game.instance.running)
@@ -429,7 +429,7 @@ public class MyPlayer : BaseClass
         this.particles.tc.position = this.tc.position;
         this.particles.gc.SetActive(true);
         base.StartCoroutine(this.DeathAfterAnimation());
-        Game.instance.player.speederDirection = new Vector3(0f, 0f, 0f);
+        Game.instance.player.speederDirection = Vector3.zero;
     }
 
     private IEnumerator DeathAfterAnimation()
@@ -498,7 +498,7 @@ public class MyPlayer : BaseClass
     public void ResetSpeed()
     {
         this.speedSfx.Stop();
-        this.speederDirection = new Vector3(0f, 0f, 0f);
+        this.speederDirection = Vector3.zero;
         this.isOnSpeeder = false;
         this.speed = 0f;
     }

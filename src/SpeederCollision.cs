@@ -58,7 +58,7 @@ public class SpeederCollision : MonoBehaviour {
 		if (!Game.instance.player.isOnSpeeder) {
 			Game.instance.player.isOnSpeeder = false;
 			Game.instance.player.speedSfx.Stop();
-			Game.instance.player.speederDirection = new Vector3(0, 0, 0);
+			Game.instance.player.speederDirection = Vector3.zero;
 		}
 	}
 }

@@ -68,7 +68,7 @@ public class TitleBarScreen : MenuScreen {
 		Transform heart = contentPanel.FindChild("Heart").transform;
 		Transform nbLives = contentPanel.FindChild("NBLives").transform;
 		
-		Vector3 anchoredPosition = new Vector3(0.0f, 0.0f, 0.0f);
+		Vector3 anchoredPosition = Vector3.zero;
 		
 		if (!withPause)
 		{
