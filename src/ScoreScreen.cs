@@ -39,7 +39,7 @@ public class ScoreScreen : MenuScreen {
 	private bool scoreTextSoundPlayed;
 	private bool levelTextSoundPlayed;
 	private bool timeTextSoundPlayed;
-	private bool libesUsedSoundPlayed;
+	private bool livesUsedSoundPlayed;
 	private bool resultsAlreadySaved;
 	
 	private int prevLivesWon;
@@ -439,7 +439,7 @@ public class ScoreScreen : MenuScreen {
 			scoreTextSoundPlayed = false;
 			levelTextSoundPlayed = false;
 			timeTextSoundPlayed = false;
-			libesUsedSoundPlayed = false;
+			livesUsedSoundPlayed = false;
 			animAlreadyPlayed = false;
 			Game.closeScoreScreen = true;
 		}
@@ -516,8 +516,8 @@ public class ScoreScreen : MenuScreen {
 			timeTextSoundPlayed = true;
 			slideSound.Play();
 		}
-		else if(livesUsed.position.x >= -5f && !libesUsedSoundPlayed && !slideSound.isPlaying && timeTextSoundPlayed){
-			libesUsedSoundPlayed = true;
+		else if(livesUsed.position.x >= -5f && !livesUsedSoundPlayed && !slideSound.isPlaying && timeTextSoundPlayed){
+			livesUsedSoundPlayed = true;
 			slideSound.Play();
 		}
 	}
